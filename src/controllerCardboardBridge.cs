@@ -1,0 +1,53 @@
+using UnityEngine;
+
+public class controllerCardboardBridge : MonoBehaviour {
+
+	public controller Controller;
+	public Transform cardboardHead;
+	public bool tracking_head;
+
+
+	bool touched;
+	public float t;
+
+	void OnEnable () {
+		// Enabling this bridge turns off joystick head steering in controller.
+		Controller.tracking_head = true;
+		tracking_head = true;
+	}
+	
+	void OnDisable () {
+		Controller.tracking_head = false;
+		tracking_head = false;
+	}
+
+	void Update () {
+
+		if(!tracking_head){
+			return;
+		}
+		
+		// Time only builds up while exactly one finger is down.
+		if(Input.touchCount == 1){ 			
+			touched = true;
+			t += 1 * Time.deltaTime;
+		}
+ 
+		// Releasing within 0.5 s counts as a trigger press. A longer hold leaves t over the limit,
+		// so no later tap registers until t is reset.
+		if(touched && Input.touchCount == 0 && t < 0.5f){ 			
+			Controller.btn_trigger = true;
+			t = 0;			
+			touched = false;
+		} 
+	}	
+	
+	void FixedUpdate () {
+
+		if(!tracking_head){
+			return;
+		}
+
+		Controller.target.rotation = cardboardHead.rotation;
+	}
+}
