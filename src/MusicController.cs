@@ -4,7 +4,7 @@ public class MusicController : MonoBehaviour {
     public AudioSource alertSounds; //sounds like the clap
     public AudioSource backgroundMusic; //long tracks that play the entire time
     public AudioSource ambientSounds; //sounds like the ocean or city, so there's always a background noise
-    public music_randomShruggs randomBG; //random background sounds, like a plane flying by, or a kitty meow
+    public Audio_Randomiser randomBG; //random background sounds, like a plane flying by, or a kitty meow
 
     public void alert(AudioClip clip){
         // PlayOneShot layers the clip over alerts still playing instead of replacing them.

@@ -161,7 +161,7 @@ public class RoadManager : MonoBehaviour
 
     private void setTheEnv()
     {
-        if (Root.ins.game.env == GameManager.roadEnv.desert)
+        if (Root.ins.game.env == GameManager.Env.Desert)
         {
             normalMood = desertMood;
             desert.gameObject.SetActive(true);

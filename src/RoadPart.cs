@@ -85,7 +85,7 @@ public class RoadPart : MonoBehaviour {
 		// assignLanes stores these lanes in reverse for oncoming traffic.
 		for(int a = 0 ; a<2 ; a++){
 		
-			if(Root.ins.game.mode == GameManager.gameMode.normal){
+			if(Root.ins.game.mode == GameManager.gameMode.singleSide){
 				manager.lanes[a].pathPoints.AddRange(lanes[a].pathPoints);
 			} else {
 				manager.lanes[a].pathPoints.InsertRange(0,lanes[a].pathPoints);
@@ -185,7 +185,7 @@ public class RoadPart : MonoBehaviour {
 				desertEnvVariation.GetChild(a).gameObject.SetActive(false);
 			}
 			
-			if(manager.desertV == RoadManager.desertVariation.desert){
+			if(manager.desertV == RoadManager.desertVariation.mountain){
 				
 				if (manager.pathCounter >= 15) {
 					manager.pathCounter = -1;
@@ -269,7 +269,7 @@ public class RoadPart : MonoBehaviour {
 	private void changeVaraitionDesert(){
 		
 		int a = Random.Range(0,2);
-		if(manager.desertV == RoadManager.desertVariation.desert){
+		if(manager.desertV == RoadManager.desertVariation.mountain){
 			if(a == 0){
 				manager.desertV = RoadManager.desertVariation.desert_full;
 			}else{
@@ -350,7 +350,7 @@ public class RoadPart : MonoBehaviour {
 			}
 		}
 
-		if (Root.ins.game.mode == GameManager.gameMode.normal) {
+		if (Root.ins.game.mode == GameManager.gameMode.singleSide) {
 			int a = 0;
 			int b = 4;
 			while (a < 2) {

@@ -146,7 +146,7 @@ public class TrafficVehicle : MonoBehaviour {
 			
 			
 			RaycastHit hitInfo;
-			if( Root.ins.game.mode == GameManager.gameMode.normal) {
+			if( Root.ins.game.mode == GameManager.gameMode.singleSide) {
 				// A sphere cast of radius 2 and length 20 on the traffic layer checks that the
 				// target lane is clear before moving over.
 				if(currentLane == 1 || currentLane == 3) {

@@ -1,0 +1,8 @@
+namespace Britenia.BriteniaExample
+{
+	public interface IGazeTarget
+	{
+		void OnGazeStart();
+		void OnGazeEnd();
+	}
+}

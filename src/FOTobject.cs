@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks the pooled FOT effect.
+/// </summary>
+public class FOTobject : MonoBehaviour {
+}

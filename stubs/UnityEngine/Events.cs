@@ -1,0 +1,19 @@
+// Stand-in for UnityEngine.Events.UnityEvent: listeners added in code, called in order by Invoke.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+
+	[Serializable]
+	public class UnityEvent
+	{
+		List<UnityAction> listeners = new List<UnityAction>();
+		public void AddListener(UnityAction call) { listeners.Add(call); }
+		public void Invoke()
+		{
+			foreach (UnityAction call in listeners.ToArray()) call();
+		}
+	}
+}
