@@ -79,6 +79,7 @@ namespace UnityEngine
 			{
 				if (b.started || !Live(b)) continue;
 				b.started = true;
+				if (Find(b.GetType(), "Start") == null) continue;
 				object r = Invoke(b, "Start", null);
 				if (r is IEnumerator) StartRoutine(b, (IEnumerator)r, null);
 			}
