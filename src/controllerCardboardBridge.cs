@@ -37,6 +37,7 @@ public class controllerCardboardBridge : MonoBehaviour {
 		// so no later tap registers until t is reset.
 		if(touched && Input.touchCount == 0 && t < 0.5f){ 			
 			Controller.btn_trigger = true;
+			Controller.btn_a_pressed();
 			t = 0;			
 			touched = false;
 		} 

@@ -43,6 +43,16 @@ namespace UnityEngine
 			return null;
 		}
 
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			List<T> found = new List<T>();
+			foreach (GameObject go in Host.objects)
+				if (!go.destroyed && go.activeInHierarchy)
+					foreach (Component c in go.components)
+						if (c is T) found.Add((T)(object)c);
+			return found.ToArray();
+		}
+
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			return Cloner.Instantiate(original);
@@ -84,6 +94,11 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component, new()
 		{
 			T c = new T();
+			// As Unity's serialiser does, fields of serialisable classes are never left null.
+			foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
+				if (f.GetValue(c) == null && f.FieldType.IsSerializable && f.FieldType.IsClass && !f.FieldType.IsArray
+					&& f.FieldType != typeof(string) && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
+					f.SetValue(c, Activator.CreateInstance(f.FieldType));
 			Attach(c);
 			Host.Added(c);
 			return c;
@@ -105,6 +120,13 @@ namespace UnityEngine
 		}
 
 		public bool CompareTag(string value) { return tag == value; }
+
+		public static GameObject Find(string name)
+		{
+			foreach (GameObject go in Host.objects)
+				if (!go.destroyed && go.name == name && go.activeInHierarchy) return go;
+			return null;
+		}
 
 		public void SetActive(bool value)
 		{
