@@ -332,7 +332,8 @@ public static class Scene
 			{
 				GameObject stopper = Obj(side, t, side == "StoperLeft" ? -19 : 19, 1, 50);
 				stopper.tag = "RoadSideCollider";
-				Box(stopper, Vector3.zero, new Vector3(20, 4, 100), true);
+				// Gaps at the seams, so the bike leaves one stopper before it meets the next.
+				Box(stopper, Vector3.zero, new Vector3(20, 4, 95), true);
 			}
 			part.nearObjectHolders = Obj("nearObjects", t).transform;
 			Obj("near0", part.nearObjectHolders, -14, 0, 30);

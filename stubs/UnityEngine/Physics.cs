@@ -97,10 +97,10 @@ namespace UnityEngine
 						now.Add(i < j ? (a, b) : (b, a));
 				}
 			}
-			foreach ((Collider, Collider) pair in now)
-				if (!touching.Contains(pair)) Send(pair.Item1, pair.Item2, true);
 			foreach ((Collider, Collider) pair in touching)
 				if (!now.Contains(pair) && Live(pair.Item1) && Live(pair.Item2)) Send(pair.Item1, pair.Item2, false);
+			foreach ((Collider, Collider) pair in now)
+				if (!touching.Contains(pair)) Send(pair.Item1, pair.Item2, true);
 			touching = now;
 		}
 

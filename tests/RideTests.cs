@@ -1,0 +1,167 @@
+using System;
+using System.Globalization;
+using UnityEngine;
+using Xunit;
+
+// The scene is built through example/Scene.cs and driven with the host's own commands.
+public class RideTests
+{
+	static Root Load(bool firstRideDone)
+	{
+		Host.Reset();
+		UnityEngine.Random.InitState(1);
+		CultureInfo.CurrentUICulture = new CultureInfo("en-US");
+		if (firstRideDone) PlayerPrefs.SetInt("FirstTime", 1);
+		Root root = Scene.Build();
+		Host.Load();
+		return root;
+	}
+
+	static Root InGarage(bool firstRideDone)
+	{
+		Root root = Load(firstRideDone);
+		Commands.Do("wait 7");
+		return root;
+	}
+
+	static Root Riding()
+	{
+		Root root = InGarage(true);
+		Commands.Do("look bike1");
+		Commands.Do("wait 0.3");
+		Commands.Do("tap");
+		Commands.Do("wait 8");
+		return root;
+	}
+
+	[Fact]
+	public void BootShowsTheSplashThenTheGarage()
+	{
+		Root root = Load(false);
+		Commands.Do("wait 3");
+		Assert.False(root.game.inGarage);
+		Assert.Equal("Buy Now", root.text.buyNow[0].text);
+		Assert.True(root.inAppBri.billingSupported);
+		Assert.True(root.ads._isSDKReady);
+		Assert.Equal(3, PlayerPrefs.GetInt("activeLives"));
+
+		Commands.Do("wait 4");
+		AudioLibrary audio = root.audioHandler;
+		Assert.True(root.game.inGarage);
+		Assert.Null(GameObject.Find("Splash"));
+		Assert.Same(audio.backGroundMusicGarage, audio.BgSound.clip);
+		Assert.True(audio.BgSound.isPlaying);
+		Assert.NotNull(GameObject.Find("bike1"));
+		Assert.All(root.modeselection.lives, life => Assert.True(life.activeInHierarchy));
+		Assert.Equal("Active Lives", root.modeselection.livestext.text);
+		Assert.InRange(root.timeMachine.t, 6, 8);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void GarageOffersUnownedBikesAndRidesAnOwnedOne()
+	{
+		Root root = InGarage(false);
+		garageBike showroom = root.game.Garage.GetComponent<garageBike>();
+		Commands.Do("look bike2");
+		Commands.Do("wait 0.3");
+		Assert.Same(showroom.sound, root.audioHandler.random.clip);
+		Assert.Equal(0, showroom.crossHair.color.a);
+
+		Commands.Do("tap");
+		Commands.Do("wait 1");
+		Assert.True(root.game.inGarage);
+		Assert.NotNull(GameObject.Find("buyNowCall"));
+		Assert.Equal(1, showroom.buyNow.color.a);
+
+		Commands.Do("look bike1");
+		Commands.Do("wait 0.3");
+		Commands.Do("tap");
+		Assert.False(root.game.inGarage);
+		Assert.Equal(1, root.game.bikeIDUsed);
+		Assert.Equal(2, root.game.activeLives);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void WithNoLivesTheAdsWindowOpensInsteadOfARide()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("activeLives", 0);
+		PlayerPrefs.SetInt("activeLivesDate", DateTime.Today.Day);
+		PlayerPrefs.SetInt("activeLivesTimer", (int)DateTime.Now.TimeOfDay.TotalSeconds);
+		Root root = Scene.Build();
+		Host.Load();
+		Commands.Do("wait 7");
+		Commands.Do("look bike1");
+		Commands.Do("wait 0.3");
+		Commands.Do("tap");
+		Assert.True(root.ads.adsWindow.activeSelf);
+		Assert.True(root.game.inGarage);
+	}
+
+	[Fact]
+	public void RideCountsDownThenSpeedsUpToTopSpeed()
+	{
+		Root root = InGarage(true);
+		AudioLibrary audio = root.audioHandler;
+		Bike bike = root.Bike;
+		Commands.Do("look bike1");
+		Commands.Do("wait 0.3");
+		Commands.Do("tap");
+		Assert.Same(audio.bike1Clips[0], audio.bikeAudio.clip);
+		Assert.Same(audio.inGame, audio.BgSound.clip);
+
+		Commands.Do("wait 3");
+		Assert.NotNull(GameObject.Find("Count3"));
+		Commands.Do("wait 5");
+		Assert.InRange(bike.bikeSpeed, 150, 155);
+		Assert.Same(audio.inGameLoop, audio.BgSound.clip);
+		Assert.True(audio.BgSound.loop);
+		float start = root.character.transform.position.z;
+
+		Commands.Do("wait 36");
+		Assert.Equal(180, bike.bikeSpeed);
+		Assert.Equal("180 Km/Hr", bike.speedShow.text);
+		Assert.Equal(Color.red, bike.speedShow.color);
+		Assert.True(root.character.transform.position.z > start + 2000);
+		Assert.True(float.Parse(bike.distance.text.Replace("Km", ""), CultureInfo.InvariantCulture) > 2);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void LeaningSteersUntilARoadsideStopperLocksThatSide()
+	{
+		Root root = Riding();
+		Bike bike = root.Bike;
+		Commands.Do("tilt 20");
+		Commands.Do("wait 0.2");
+		Assert.InRange(bike.transform.localEulerAngles.y, 270, 359);
+		Assert.True(root.game.handAnim.IsPlaying("bike_left_turn_start"));
+
+		for (int i = 0; i < 50 && bike.direction == Bike.ristrictDirection.None; i++) Commands.Do("wait 0.1");
+		Assert.Equal(Bike.ristrictDirection.Left, bike.direction);
+		Assert.InRange(bike.bikeSpeed, 30, 31);
+		float yaw = bike.transform.localEulerAngles.y;
+		Commands.Do("wait 0.2");
+		Assert.True(bike.transform.localEulerAngles.y > yaw);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void TouchingTrafficCrashesBackToTheGarage()
+	{
+		Root root = Riding();
+		Transform bike = root.Bike.transform;
+		root.vehiclePool.spawn("v2", bike.position + bike.forward * 40, root.game.road.vehicleHolder, false);
+		Commands.Do("wait 1");
+		Assert.False(root.character.isMoving);
+		Assert.Equal(0, root.Bike.bikeSpeed);
+		Assert.Same(root.audioHandler.bikeCrash, root.audioHandler.bikeAudioOtherSingleTon.clip);
+
+		Commands.Do("wait 6");
+		Assert.True(root.game.inGarage);
+		Assert.Equal(2, root.game.activeLives);
+		Assert.Empty(Host.errors);
+	}
+}
