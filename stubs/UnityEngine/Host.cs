@@ -122,16 +122,6 @@ namespace UnityEngine
 			if (b.enabled && b.gameObject.activeInHierarchy) Enable(b);
 		}
 
-		internal static void RemoveComponent(Component c)
-		{
-			MonoBehaviour b = c as MonoBehaviour;
-			if (b != null) Disable(b, true);
-			c.destroyed = true;
-			c.gameObject.components.Remove(c);
-			behaviours.Remove(b);
-			colliders.Remove(c as Collider);
-		}
-
 		// Fires Awake/OnEnable or OnDisable down the hierarchy of an object whose active state changed.
 		internal static void ActiveChanged(Transform t, bool active)
 		{

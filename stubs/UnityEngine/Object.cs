@@ -22,25 +22,18 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public override bool Equals(object other) { return ReferenceEquals(this, other); }
-		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
+		// Removes a game object and its children.
 		public static void Destroy(Object obj)
 		{
 			GameObject go = obj as GameObject;
 			if (go != null) Host.DestroyTree(go.transform);
-			else if (obj is Component && !(obj is Transform)) Host.RemoveComponent((Component)obj);
 		}
 
 		public static T FindObjectOfType<T>() where T : Object
 		{
-			foreach (GameObject go in Host.objects)
-			{
-				if (go.destroyed || !go.activeInHierarchy) continue;
-				foreach (Component c in go.components)
-					if (c is T) return (T)(object)c;
-			}
-			return null;
+			T[] found = FindObjectsOfType<T>();
+			return found.Length > 0 ? found[0] : null;
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object
@@ -67,7 +60,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -118,8 +110,6 @@ namespace UnityEngine
 				if (c is T) found.Add((T)(object)c);
 			return found.ToArray();
 		}
-
-		public bool CompareTag(string value) { return tag == value; }
 
 		public static GameObject Find(string name)
 		{

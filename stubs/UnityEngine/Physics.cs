@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, Impulse }
 
 	public class Collider : Component
 	{
@@ -61,8 +61,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
@@ -152,7 +150,7 @@ namespace UnityEngine
 				if (t >= 0 && t <= maxDistance && t < best)
 				{
 					best = t;
-					hitInfo = new RaycastHit { collider = c, distance = t, point = origin + d * t };
+					hitInfo = new RaycastHit { collider = c };
 				}
 			}
 			return hitInfo.collider != null;
