@@ -15,7 +15,7 @@ namespace UnityEngine
 		internal static List<Collider> colliders = new List<Collider>();
 		static List<Coroutine> routines = new List<Coroutine>();
 		static List<Action> later = new List<Action>();
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		internal static bool loaded;
 		internal static int frame;
 		internal static double time, fixedTime, loadTime;
@@ -182,13 +182,12 @@ namespace UnityEngine
 		// Finds a method by name on the behaviour's type or its bases, whatever its access.
 		internal static MethodInfo Find(Type type, string name)
 		{
-			string key = type.FullName + ":" + name;
 			MethodInfo found;
-			if (methods.TryGetValue(key, out found)) return found;
+			if (methods.TryGetValue((type, name), out found)) return found;
 			for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (m.Name == name && m.GetParameters().Length <= 1 && (found == null || m.GetParameters().Length > 0)) found = m;
-			methods[key] = found;
+			methods[(type, name)] = found;
 			return found;
 		}
 

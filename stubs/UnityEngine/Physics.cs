@@ -75,11 +75,12 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			List<Collider> live = Host.colliders.FindAll(Live);
+			List<Rigidbody> bodies = live.ConvertAll(c => c.attachedRigidbody);
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < live.Count; i++)
 			{
 				Collider a = live[i];
-				Rigidbody ra = a.attachedRigidbody;
+				Rigidbody ra = bodies[i];
 				if (ra == null) continue;
 				Vector3 aMin, aMax;
 				a.Box(out aMin, out aMax);
@@ -87,7 +88,7 @@ namespace UnityEngine
 				{
 					Collider b = live[j];
 					if (j == i) continue;
-					Rigidbody rb = b.attachedRigidbody;
+					Rigidbody rb = bodies[j];
 					if (rb == ra || (rb != null && j < i)) continue;
 					Vector3 bMin, bMax;
 					b.Box(out bMin, out bMax);
