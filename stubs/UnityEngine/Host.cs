@@ -96,7 +96,6 @@ namespace UnityEngine
 			Each("Update");
 			RunRoutines();
 			Each("LateUpdate");
-			Input.EndFrame();
 		}
 
 		static void Each(string method)

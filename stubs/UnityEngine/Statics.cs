@@ -47,8 +47,6 @@ namespace UnityEngine
 			released = new HashSet<KeyCode>();
 		}
 
-		internal static void EndFrame() { down.Clear(); up.Clear(); }
-
 		internal static void Clear()
 		{
 			held.Clear(); down.Clear(); up.Clear(); pressed.Clear(); released.Clear();
