@@ -184,6 +184,10 @@ public static class Scene
 		audio.inGame = Clip("inGameIntro", 8);
 		audio.inGameLoop = Clip("inGameLoop", 60);
 		audio.selectionSound = Clip("selection", 0.3f);
+		Audio_Randomiser ambient = Obj("Ambient", audio.transform).AddComponent<Audio_Randomiser>();
+		ambient.gameObject.AddComponent<AudioSource>();
+		ambient.sounds = new[] { Clip("wind", 4.7f), Clip("birds", 3), Clip("dog", 2) };
+		ambient.playAutomatically = true;
 
 		AchivementHandler achievements = rootObject.AddComponent<AchivementHandler>();
 		root.Achivement = achievements;
@@ -267,28 +271,48 @@ public static class Scene
 		root.modeselection = modes;
 		modes.crossHair = crossHair;
 		modes.showRoom = showroom.showRoom;
-		modes.GearAnim = Anim(Obj("Gear", garage), "gear", 2f);
+		GameObject gear = Obj("Gear", garage, 0, 4, 6);
+		modes.GearAnim = Anim(gear, "gear", 2f);
+		Gaze(gear, modes.onFocusEnter, modes.onFocusExit, modes.showModes);
 		modes.gameMOde = Anim(Obj("GameMode", garage), "gameMode", 1f);
 		modes.sideCollider = Obj("SideCollider", garage);
 		modes.blackOut = Obj("BlackOut", garage);
 		Sprite("BlackOutLeft", modes.blackOut.transform, 0);
 		Sprite("BlackOutRight", modes.blackOut.transform, 0);
-		modes.timeTrailBuy = Obj("TimeTrailBuy", garage, 3, 2, 6);
+		// Just in front of the time button, so that while it is shown it takes the gaze first.
+		modes.timeTrailBuy = Obj("TimeTrailBuy", garage, 2, 2, 5);
+		Gaze(modes.timeTrailBuy, null, null, () => root.inAppBri.purchase("bike_ride_time_trail"));
+		modes.timeTrailBuy.SetActive(false);
 		modes.text = Text("ModeText", garage, "", 0);
 		modes.livestext = Text("LivesText", garage, "");
 		modes.lives = new GameObject[3];
 		for (int i = 0; i < 3; i++) modes.lives[i] = Obj("Life" + (i + 1), garage);
 		modes.bikes = showroom.rootBikes.gameObject;
 		modes.modes = modes.gameObject;
-		Gaze(Obj("single", modes.transform, -2, 0, 0), null, null, modes.modeChangeSingle);
-		Gaze(Obj("double", modes.transform, 0, 0, 0), null, null, modes.modeChangeDouble);
-		Gaze(Obj("time", modes.transform, 2, 0, 0), null, null, modes.modeChangeTime);
+		Gaze(Obj("single", modes.transform, -2, 0, 0), modes.onFocusEnter, modes.onFocusExit, modes.modeChangeSingle);
+		Gaze(Obj("double", modes.transform, 0, 0, 0), modes.onFocusEnter, modes.onFocusExit, modes.modeChangeDouble);
+		Gaze(Obj("time", modes.transform, 2, 0, 0), modes.onFocusEnter, modes.onFocusExit, modes.modeChangeTime);
+
+		EnvSelection envs = Obj("EnvSelection", garage, -5, 3, 3).AddComponent<EnvSelection>();
+		envs.crossHair = crossHair;
+		envs.EnvAnim = Anim(envs.gameObject, "env", 1f);
+		GameObject envButton = Obj("Env", garage, -5, 1.6f, 3);
+		envs.mazineAnim = Anim(envButton, "mazine", 2f);
+		Gaze(envButton, null, null, envs.showEnv);
+		Gaze(Obj("desert", envs.transform, 0, 0, 0), envs.onFocusEnter, envs.onFocusExit, envs.envDesert);
+		Gaze(Obj("snow", envs.transform, 0, 0, 2), envs.onFocusEnter, envs.onFocusExit, envs.envSnow);
+
+		AudioLibrary audio = root.audioHandler;
+		Gaze(Obj("Speaker", garage, 5, 1.6f, 3), null, null, audio.toggleAudioLister);
+		Gaze(Obj("SpeakerSFX", garage, 5, 3, 3), null, null, audio.toggleSFX);
 
 		AchivementHandler achievements = root.Achivement;
 		achievements.stars = new[] { Sprite("Star1", garage, 1), Sprite("Star2", garage, 1), Sprite("Star3", garage, 1) };
 		achievements.bronze = Obj("Bronze", garage);
 		achievements.silver = Obj("Silver", garage);
 		achievements.gold = Obj("Gold", garage);
+		foreach (GameObject medal in new[] { achievements.bronze, achievements.silver, achievements.gold })
+			medal.SetActive(false);
 	}
 
 	static Transform BuildRoad(Root root)

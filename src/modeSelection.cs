@@ -118,13 +118,13 @@ public class modeSelection : MonoBehaviour {
         crossHair.color = new Color(1, 1, 1, 1);//CROSS_HAIR_VISIBILITY_TOGGLE
         Root.ins.game.mode = GameManager.gameMode.doubleSide;
 
-        StartCoroutine(modeSelectionText(Root.ins.text.curentlyUsed[15]));//"Single Track"
+        StartCoroutine(modeSelectionText(Root.ins.text.curentlyUsed[16]));//"Double Track"
     }
     public void modeChangeTime() {
         crossHair.color = new Color(1, 1, 1, 1);//CROSS_HAIR_VISIBILITY_TOGGLE
         Root.ins.game.mode = GameManager.gameMode.timeTrail;
 
-        StartCoroutine(modeSelectionText(Root.ins.text.curentlyUsed[15]));//"Single Track"
+        StartCoroutine(modeSelectionText(Root.ins.text.curentlyUsed[17]));//"Time Trail"
 
     }
 

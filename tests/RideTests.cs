@@ -6,9 +6,10 @@ using Xunit;
 // The scene is built through example/Scene.cs and driven with the host's own commands.
 public class RideTests
 {
-	static Root Load(bool firstRideDone)
+	internal static Root Load(bool firstRideDone, System.Action setUp = null)
 	{
 		Host.Reset();
+		if (setUp != null) setUp();
 		UnityEngine.Random.InitState(1);
 		CultureInfo.CurrentUICulture = new CultureInfo("en-US");
 		if (firstRideDone) PlayerPrefs.SetInt("FirstTime", 1);
@@ -17,16 +18,16 @@ public class RideTests
 		return root;
 	}
 
-	static Root InGarage(bool firstRideDone)
+	internal static Root InGarage(bool firstRideDone, System.Action setUp = null)
 	{
-		Root root = Load(firstRideDone);
+		Root root = Load(firstRideDone, setUp);
 		Commands.Do("wait 7");
 		return root;
 	}
 
-	static Root Riding()
+	internal static Root Riding(bool firstRideDone = true)
 	{
-		Root root = InGarage(true);
+		Root root = InGarage(firstRideDone);
 		Commands.Do("look bike1");
 		Commands.Do("wait 0.3");
 		Commands.Do("tap");
@@ -132,7 +133,8 @@ public class RideTests
 	[Fact]
 	public void LeaningSteersUntilARoadsideStopperLocksThatSide()
 	{
-		Root root = Riding();
+		// The first ride: no traffic in the way.
+		Root root = Riding(false);
 		Bike bike = root.Bike;
 		Commands.Do("tilt 20");
 		Commands.Do("wait 0.2");
