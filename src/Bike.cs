@@ -365,11 +365,11 @@ public class Bike : MonoBehaviour {
 		bikeState = bikeStates.Nitro;
         bikeAnim.CrossFade("bikeAcclerate");
         Root.ins.game.changeHandAnim("wheely");
+		bikeSpeed = 230;
 		// Restarting by name resets the 4 s nitro window on each boost.
 		StopCoroutine("resetSpeed");
         StartCoroutine("resetSpeed");
 		Root.ins.chartcterHead._changeShakeIntensity(0.016f);
-		bikeSpeed = 230;
 		bikeAudioHandle(bikeSound[6],7);
 
 		Root.ins.audioHandler.bikeAudioOtherSingleTon.clip = Root.ins.audioHandler.bikeNitro;

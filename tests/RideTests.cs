@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -9,6 +10,8 @@ public class RideTests
 	internal static Root Load(bool firstRideDone, System.Action setUp = null)
 	{
 		Host.Reset();
+		// Unity reloads the scripts for each play: the last scene's gazed buttons hear no more taps.
+		typeof(controller).GetField("btn_a", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		if (setUp != null) setUp();
 		UnityEngine.Random.InitState(1);
 		CultureInfo.CurrentUICulture = new CultureInfo("en-US");
@@ -87,13 +90,11 @@ public class RideTests
 	[Fact]
 	public void WithNoLivesTheAdsWindowOpensInsteadOfARide()
 	{
-		Host.Reset();
-		PlayerPrefs.SetInt("activeLives", 0);
-		PlayerPrefs.SetInt("activeLivesDate", DateTime.Today.Day);
-		PlayerPrefs.SetInt("activeLivesTimer", (int)DateTime.Now.TimeOfDay.TotalSeconds);
-		Root root = Scene.Build();
-		Host.Load();
-		Commands.Do("wait 7");
+		Root root = InGarage(false, () => {
+			PlayerPrefs.SetInt("activeLives", 0);
+			PlayerPrefs.SetInt("activeLivesDate", DateTime.Today.Day);
+			PlayerPrefs.SetInt("activeLivesTimer", (int)DateTime.Now.TimeOfDay.TotalSeconds);
+		});
 		Commands.Do("look bike1");
 		Commands.Do("wait 0.3");
 		Commands.Do("tap");
