@@ -201,6 +201,7 @@ public static class Scene
 
 		InAppBridge inApp = rootObject.AddComponent<InAppBridge>();
 		root.inAppBri = inApp;
+		inApp.connectionCheckHost = "localhost";
 		foreach (string key in new[] { "bike_ride_blue_bike", "bike_ride_orange_bike", "bike_ride_time_trail" })
 			inApp.productsList.Add(new InAppBridge.product { key = key, playStoreSku = key });
 
@@ -217,7 +218,8 @@ public static class Scene
 		root.ads = ads;
 		ads.adsWindow = Obj("AdsWindow", null, 0, 1.5f, 3);
 		Gaze(Obj("WatchAd", ads.adsWindow.transform), null, null, () => ads.WatchAd(ImerseVrAds.PLACEMENT_ID));
-		Gaze(Obj("CloseAds", ads.adsWindow.transform, 1, 0, 0), null, null, ads.hideAdsWindow);
+		// Below the watch button, so that the two stay apart as the window turns to the head.
+		Gaze(Obj("CloseAds", ads.adsWindow.transform, 0, -1.5f, 0), null, null, ads.hideAdsWindow);
 		ads.adsWindow.SetActive(false);
 
 		BuildGarage(root, crossHair);

@@ -28,6 +28,8 @@ public class InAppBridge : MonoBehaviour
 	private Dictionary<string, product> products = new Dictionary<string, product>();
 	
 	public bool testMode = false;	
+	// The name HasConnection looks up to tell whether there is a data connection.
+	public string connectionCheckHost = "www.google.com";
 	private string lastRequestedProductKey;
 
 
@@ -114,7 +116,7 @@ public class InAppBridge : MonoBehaviour
 		}
 		try {
 			// A DNS lookup stands in for a connectivity test; any exception counts as offline.
-			IPHostEntry i =	Dns.GetHostEntry("www.google.com");
+			IPHostEntry i =	Dns.GetHostEntry(connectionCheckHost);
 			return true;
 		} catch {
 			if (notify) {
