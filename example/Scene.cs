@@ -401,13 +401,15 @@ public static class Scene
 		Transform right = Obj("right", follower, 3.5f, 0, 0).transform;
 		Box(left.gameObject, Vector3.zero, new Vector3(2, 3, 6), true);
 		Box(right.gameObject, Vector3.zero, new Vector3(2, 3, 6), true);
-		police.policeVanInstance = PoliceVan("PoliceVan", root, forward, back, left, right);
-		police.policeVanInstanceduo = PoliceVan("PoliceVan2", root, forward, back, left, right);
+		PoliceVan van = PoliceVan(root, forward, back, left, right);
+		police.policeVanInstance = van.gameObject;
+		police.policeVanInstanceduo = van.vanChildTransform.gameObject;
 	}
 
-	static GameObject PoliceVan(string name, Root root, Transform forward, Transform back, Transform left, Transform right)
+	// One van that drives two models: its own, and the second van's (the dual attack's vanChild).
+	static PoliceVan PoliceVan(Root root, Transform forward, Transform back, Transform left, Transform right)
 	{
-		GameObject vanObject = Obj(name, root.game.Enviorment.transform);
+		GameObject vanObject = Obj("PoliceVan", root.game.Enviorment.transform);
 		Box(vanObject, new Vector3(0, 1, 0), new Vector3(2, 2, 5), true).gameObject.AddComponent<Rigidbody>().isKinematic = true;
 		PoliceVan van = vanObject.AddComponent<PoliceVan>();
 		van.forward = forward;
@@ -415,24 +417,25 @@ public static class Scene
 		van.left = left;
 		van.right = right;
 		van.vanHolder = Obj("vanHolder", vanObject.transform).transform;
-		van.vanChildTransform = Obj("vanChild", van.vanHolder).transform;
-		van.flashLightRed = Obj("flashRed", van.vanChildTransform);
-		van.flashLightBlue = Obj("flashBlue", van.vanChildTransform);
+		van.vanChildTransform = Obj("PoliceVan2", vanObject.transform).transform;
+		van.flashLightRed = Obj("flashRed", van.vanHolder);
+		van.flashLightBlue = Obj("flashBlue", van.vanHolder);
 		van.flashLightRed2 = Obj("flashRed2", van.vanChildTransform);
 		van.flashLightBlue2 = Obj("flashBlue2", van.vanChildTransform);
-		van.backLight = Obj("backLight", van.vanChildTransform);
+		van.backLight = Obj("backLight", van.vanHolder);
 		van.backLight2 = Obj("backLight2", van.vanChildTransform);
-		van.tyre1 = Anim(Obj("tyre1", van.vanChildTransform), "tyre", 0.5f);
-		van.tyre2 = Anim(Obj("tyre2", van.vanChildTransform), "tyre", 0.5f);
+		van.tyre1 = Anim(Obj("tyre1", van.vanHolder), "tyre", 0.5f);
+		van.tyre2 = Anim(Obj("tyre2", van.vanHolder), "tyre", 0.5f);
 		van.tyre3 = Anim(Obj("tyre3", van.vanChildTransform), "tyre", 0.5f);
 		van.tyre4 = Anim(Obj("tyre4", van.vanChildTransform), "tyre", 0.5f);
 		van.turnVan = Anim(van.vanHolder.gameObject, "SideChase", 5f, "PoliceVanSlips1", 5f, "PoliceVanSlips2", 5f,
-			"DualAttack" + name + "1", 3.5f, "DualAttack1" + name + "1", 3.5f);
-		van.vanChild = Anim(van.vanChildTransform.gameObject, "DualAttack" + name, 3.5f, "DualAttack1" + name, 3.5f);
+			"DualAttackPoliceVan1", 3.5f, "DualAttack1PoliceVan1", 3.5f);
+		van.vanChild = Anim(van.vanChildTransform.gameObject, "DualAttackPoliceVan", 3.5f, "DualAttack1PoliceVan", 3.5f);
 		van.audio = vanObject.AddComponent<AudioSource>();
 		van.Mask = 1 << TrafficLayer;
+		van.vanChildTransform.gameObject.SetActive(false);
 		vanObject.SetActive(false);
-		return vanObject;
+		return van;
 	}
 
 	static void BuildPools(Root root)
@@ -457,7 +460,8 @@ public static class Scene
 			GameObject station = Obj(area + "_PoliceStation", null);
 			PoliceCarDemo demo = station.AddComponent<PoliceCarDemo>();
 			demo.tranformPostion = Obj("van", station.transform).transform;
-			demo.PoliceVan = Anim(demo.tranformPostion.gameObject, "PoliceVan", 6f);
+			// Short enough that the chase begins while the station's part is still on the road.
+			demo.PoliceVan = Anim(demo.tranformPostion.gameObject, "PoliceVan", 1.2f);
 			demo.tyre1 = Anim(Obj("tyre1", demo.tranformPostion), "tyre", 0.5f);
 			demo.tyre2 = Anim(Obj("tyre2", demo.tranformPostion), "tyre", 0.5f);
 			demo.flashLight = station.AddComponent<LensFlare>();
@@ -476,9 +480,10 @@ public static class Scene
 			Prefab(root.objectsPool, railway);
 		}
 		GameObject barricades = Obj("PoliceBarricates", null, 0, 0, 0);
-		GameObject barrier = Obj("barrier", barricades.transform, 14, 0, 0);
+		// Blocks the road from the left stopper to x = 3, leaving a way through on the right.
+		GameObject barrier = Obj("barrier", barricades.transform, 11, 0, 0);
 		barrier.tag = "traffic";
-		Box(barrier, Vector3.zero, new Vector3(24, 2, 1), true);
+		Box(barrier, Vector3.zero, new Vector3(12, 2, 1), true);
 		Prefab(root.objectsPool, barricades);
 	}
 

@@ -52,7 +52,8 @@ public class GarageTests
 		Commands.Do("wait 1");
 		Assert.Equal("desert", root.game.road.areaName);
 		Assert.True(root.game.road.desert.gameObject.activeSelf && root.game.road.parts[0].desertEnv.activeSelf);
-		root.game.gotoGarage();
+		root.game.goToGarageFromInGame();
+		Commands.Do("wait 0.5");
 		Assert.Null(GameObject.Find("single"));
 	}
 
