@@ -4,16 +4,17 @@ using System.Globalization;
 using UnityEngine;
 
 /// <summary>
-/// The host: does Unity's part. Loads the scene in VR mode, then reads the player's input, one
-/// command a line, and after each prints every shown text that changed, as "name: text".
+/// The host: does Unity's part. Loads the scene in VR mode (or, started with "pc", in the code's
+/// PC mode without the headset), then reads the player's input, one command a line, and after each
+/// prints every shown text that changed, as "name: text".
 /// </summary>
 public static class Program
 {
-	public static void Main()
+	public static void Main(string[] args)
 	{
 		// Seeded, so that a session typed twice plays the same road and traffic.
 		UnityEngine.Random.InitState(1);
-		Scene.Build();
+		Scene.Build(Array.IndexOf(args, "pc") >= 0 ? Root.gameMode.Pc : Root.gameMode.Vr);
 		Host.Load();
 		Dictionary<tk2dTextMesh, string> shown = new Dictionary<tk2dTextMesh, string>();
 		string line;
@@ -44,47 +45,81 @@ public static class Program
 }
 
 /// <summary>
-/// The player's commands: wait S, look NAME, tilt DEG, tap, key NAME.
+/// The player's commands: wait S, look NAME, tilt DEG, tap, key NAME, hold NAME, release NAME,
+/// mouse X Y, touch X Y, untouch, pad [NAME], axis NAME VALUE.
 /// </summary>
 public static class Commands
 {
 	const float Frame = 1f / 60;
 
+	static float Number(string text)
+	{
+		return float.Parse(text, CultureInfo.InvariantCulture);
+	}
+
+	// The tracked head; without the headset, the view's own target.
+	static Transform View()
+	{
+		GvrHead head = UnityEngine.Object.FindObjectOfType<GvrHead>();
+		return head != null ? head.transform : UnityEngine.Object.FindObjectOfType<controller>().target;
+	}
+
 	public static void Do(string line)
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
 		string argument = words.Length > 1 ? words[1].Trim() : string.Empty;
-		Transform head = UnityEngine.Object.FindObjectOfType<GvrHead>().transform;
+		string[] values = argument.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		switch (words[0])
 		{
 			case "wait":
-				Host.Run(float.Parse(argument, CultureInfo.InvariantCulture));
+				Host.Run(Number(argument));
 				break;
 			case "look":
 				GameObject target = GameObject.Find(argument);
 				if (target == null) { Console.WriteLine("nothing called " + argument + " is shown"); break; }
-				head.rotation = Quaternion.LookRotation(target.transform.position - gazeCaster.castPoint.position, Vector3.up);
+				View().rotation = Quaternion.LookRotation(target.transform.position - gazeCaster.castPoint.position, Vector3.up);
 				break;
 			case "tilt":
-				Vector3 angles = head.localEulerAngles;
-				head.localEulerAngles = new Vector3(angles.x, angles.y, float.Parse(argument, CultureInfo.InvariantCulture));
+				Transform view = View();
+				Vector3 angles = view.localEulerAngles;
+				view.localEulerAngles = new Vector3(angles.x, angles.y, Number(argument));
 				break;
 			case "tap":
 				Input.SetTouch(true);
-				UnityEngine.Object.FindObjectOfType<GvrViewer>().Tap();
+				GvrViewer viewer = UnityEngine.Object.FindObjectOfType<GvrViewer>();
+				if (viewer != null) viewer.Tap();
 				Host.Run(Frame);
 				Input.SetTouch(false);
 				Host.Run(Frame);
 				break;
 			case "key":
-				KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), argument, true);
-				Input.SetKey(key, true);
+			case "hold":
+			case "release":
+				KeyCode key;
+				if (!Enum.TryParse(argument, true, out key)) { Console.WriteLine("no key called " + argument); break; }
+				Input.SetKey(key, words[0] != "release");
+				if (words[0] != "key") break;
 				Host.Run(Frame);
 				Input.SetKey(key, false);
 				Host.Run(Frame);
 				break;
+			case "mouse":
+				Input.SetMousePosition(new Vector3(Number(values[0]), Number(values[1]), 0));
+				break;
+			case "touch":
+				Input.SetTouch(true, new Vector2(Number(values[0]), Number(values[1])));
+				break;
+			case "untouch":
+				Input.SetTouch(false);
+				break;
+			case "pad":
+				Input.SetJoysticks(values);
+				break;
+			case "axis":
+				Input.SetAxis(values[0], Number(values[1]));
+				break;
 			default:
-				Console.WriteLine("commands: wait S, look NAME, tilt DEG, tap, key NAME");
+				Console.WriteLine("commands: wait S, look NAME, tilt DEG, tap, key NAME, hold NAME, release NAME, mouse X Y, touch X Y, untouch, pad [NAME], axis NAME VALUE");
 				break;
 		}
 	}

@@ -27,11 +27,11 @@ public static class Scene
 		"¡Bien! Ahora inclínate a la derecha", "¡Bien! Ahora inclínate a la izquierda", "¡Tutorial completado!",
 		"", "", "", "Habilidades", "", "Un carril", "Dos carriles", "Contrarreloj" };
 
-	public static Root Build()
+	public static Root Build(Root.gameMode mode = Root.gameMode.Vr)
 	{
 		GameObject rootObject = Obj("Root", null);
 		Root root = rootObject.AddComponent<Root>();
-		root.mode = Root.gameMode.Vr;
+		root.mode = mode;
 		root.animations = rootObject.AddComponent<AnimationsLibrary>();
 		root.toolkit = rootObject.AddComponent<Toolkit>();
 		root.timeMachine = rootObject.AddComponent<TimeMachine>();
@@ -44,11 +44,15 @@ public static class Scene
 		game.root = root;
 		game.e_layerMask = 1 << GazeLayer;
 		game.trafficLayer = 1 << TrafficLayer;
+		game.bikeIDUsed = 1;
 
 		// Input: the Cardboard rig with its tracked head, the controller and its bridges.
 		controller control = Obj("Controller", null).AddComponent<controller>();
 		control.target = Obj("Stored", null).transform;
 		control.recenterTarget = control.target;
+		// Touch look turns the view where there is no headset.
+		root.TH = control.target.gameObject.AddComponent<touchLook>();
+		root.TH.alive = mode == Root.gameMode.Pc;
 		root.cardBoard = Obj("Cardboard", null);
 		root.CB = root.cardBoard.AddComponent<GvrViewer>();
 		Transform gvrHead = Obj("GvrHead", root.cardBoard.transform).AddComponent<GvrHead>().transform;
@@ -57,10 +61,11 @@ public static class Scene
 		cardboardBridge.cardboardHead = gvrHead;
 		root.gamePad = Obj("Gamepad", null);
 		root.gamePad.AddComponent<controllerGamepadBridge>().Controller = control;
+		// The keyboard bridge runs before the mouse bridge, which overwrites what it wrote.
+		Obj("Keyboard", null).AddComponent<controllerKeyboardBridge>().Controller = control;
 		root.mouseAction = Obj("Mouse", null);
 		root.mouseAction.AddComponent<mouseController>().Controller = control;
 		root.mouseAction.SetActive(false);
-		Obj("Keyboard", null).AddComponent<controllerKeyboardBridge>().Controller = control;
 		control.bridges = new[] { cardboardBridge.gameObject, root.gamePad, root.mouseAction };
 
 		// The rider: character, bike and head with the camera and what it shows.
@@ -307,6 +312,29 @@ public static class Scene
 		AudioLibrary audio = root.audioHandler;
 		Gaze(Obj("Speaker", garage, 5, 1.6f, 3), null, null, audio.toggleAudioLister);
 		Gaze(Obj("SpeakerSFX", garage, 5, 3, 3), null, null, audio.toggleSFX);
+
+		gamepadMapper mapper = Obj("GamepadMapper", garage, -5, 3, -1).AddComponent<gamepadMapper>();
+		mapper.gamepadBridge = root.gamePad.GetComponent<controllerGamepadBridge>();
+		mapper.elements = Obj("MapperElements", mapper.transform);
+		mapper.msgMesh = Text("MapperMessage", mapper.elements.transform, "press the button higligted with \nred on your gamepad");
+		mapper.highlighter = Sprite("Highlighter", mapper.elements.transform, 1);
+		mapper.buttonsHighligterTransform = new Transform[4];
+		for (int i = 0; i < 4; i++) mapper.buttonsHighligterTransform[i] = Obj("Button" + i, mapper.elements.transform, i - 1.5f, -1, 0).transform;
+		mapper.highlighter.transform.position = mapper.buttonsHighligterTransform[0].position;
+		mapper.redColor = Color.red;
+		mapper.greenColor = Color.green;
+		GameObject configure = Obj("ConfigureGamepad", garage, -5, 1.6f, -1);
+		mapper.btnMesh = Text("ConfigureGamepadText", configure.transform, "Configure gamepad");
+		Gaze(configure, null, null, mapper.toggle);
+
+		// The main menu, behind the rider.
+		GameObject menu = Obj("Menu", garage, 0, 1.6f, -4);
+		menu.AddComponent<Menu>();
+		menuButtons menuButtons = menu.AddComponent<menuButtons>();
+		Gaze(Obj("playVR", menu.transform, -3, 0, 0), null, null, menuButtons.playVR);
+		Gaze(Obj("playNormal", menu.transform, -1, 0, 0), null, null, menuButtons.playNormal);
+		Gaze(Obj("reduceBrightness", menu.transform, 1, 0, 0), null, null, menuButtons.reduceBrightness);
+		Gaze(Obj("increaseBrightness", menu.transform, 3, 0, 0), null, null, menuButtons.increaseBrightness);
 
 		AchivementHandler achievements = root.Achivement;
 		achievements.stars = new[] { Sprite("Star1", garage, 1), Sprite("Star2", garage, 1), Sprite("Star3", garage, 1) };

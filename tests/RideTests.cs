@@ -7,7 +7,7 @@ using Xunit;
 // The scene is built through example/Scene.cs and driven with the host's own commands.
 public class RideTests
 {
-	internal static Root Load(bool firstRideDone, System.Action setUp = null)
+	internal static Root Load(bool firstRideDone, System.Action setUp = null, Root.gameMode mode = Root.gameMode.Vr)
 	{
 		Host.Reset();
 		// Unity reloads the scripts for each play: the last scene's gazed buttons hear no more taps.
@@ -16,7 +16,7 @@ public class RideTests
 		UnityEngine.Random.InitState(1);
 		CultureInfo.CurrentUICulture = new CultureInfo("en-US");
 		if (firstRideDone) PlayerPrefs.SetInt("FirstTime", 1);
-		Root root = Scene.Build();
+		Root root = Scene.Build(mode);
 		Host.Load();
 		return root;
 	}

@@ -1,6 +1,7 @@
-// Stand-in for Unity's static services: Input (state set by the host; down and up last one frame),
-// in-memory PlayerPrefs, Random, Debug, Application, Screen, RenderSettings, Social (no games
-// service here: it answers false) and the Inspector attributes, which do nothing.
+// Stand-in for Unity's static services: Input (keys, touches, pointer, gamepads and axes set by
+// the host; down and up last one frame), in-memory PlayerPrefs, Random, Debug, Application,
+// Screen, RenderSettings, Social (no games service here: it answers false) and the Inspector
+// attributes, which do nothing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -26,18 +27,26 @@ namespace UnityEngine
 		static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		static HashSet<KeyCode> pressed = new HashSet<KeyCode>(), released = new HashSet<KeyCode>();
 		static Touch[] _touches = new Touch[0];
+		static Dictionary<string, float> axes = new Dictionary<string, float>();
+		static string[] joysticks = new string[0];
+		static Vector3 pointer;
 
-		// Set by the host: a key held or let go, a finger on the screen or not.
+		// Set by the host: a key held or let go, a finger on the screen or not, the pointer, the
+		// gamepads plugged in and their axes.
 		public static void SetKey(KeyCode key, bool isDown)
 		{
 			if (isDown && held.Add(key)) pressed.Add(key);
 			if (!isDown && held.Remove(key)) released.Add(key);
 		}
 
-		public static void SetTouch(bool touching)
+		public static void SetTouch(bool touching, Vector2 position = default(Vector2))
 		{
-			_touches = touching ? new[] { new Touch() } : new Touch[0];
+			_touches = touching ? new[] { new Touch { position = position } } : new Touch[0];
 		}
+
+		public static void SetMousePosition(Vector3 position) { pointer = position; }
+		public static void SetJoysticks(params string[] names) { joysticks = names; }
+		public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
 		internal static void BeginFrame()
 		{
@@ -51,15 +60,18 @@ namespace UnityEngine
 		{
 			held.Clear(); down.Clear(); up.Clear(); pressed.Clear(); released.Clear();
 			_touches = new Touch[0];
+			axes.Clear();
+			joysticks = new string[0];
+			pointer = Vector3.zero;
 		}
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static bool GetMouseButtonDown(int button) { return down.Contains(KeyCode.Mouse0 + button); }
-		public static float GetAxis(string axisName) { return 0; }
-		public static string[] GetJoystickNames() { return new string[0]; }
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0; }
+		public static string[] GetJoystickNames() { return joysticks; }
+		public static Vector3 mousePosition { get { return pointer; } }
 		public static int touchCount { get { return _touches.Length; } }
 		public static Touch[] touches { get { return _touches; } }
 	}
