@@ -4,9 +4,10 @@ using System.Globalization;
 using UnityEngine;
 
 /// <summary>
-/// The host: does Unity's part. Loads the scene in VR mode (or, started with "pc", in the code's
-/// PC mode without the headset), then reads the player's input, one command a line, and after each
-/// prints every shown text that changed, as "name: text".
+/// The host: does Unity's part. Loads the scene in VR mode (started with "pc", in the code's PC
+/// mode without the headset; with "britenia", the Britenia example's own scene), then reads the
+/// player's input, one command a line, and after each prints every shown text that changed, as
+/// "name: text".
 /// </summary>
 public static class Program
 {
@@ -14,9 +15,10 @@ public static class Program
 	{
 		// Seeded, so that a session typed twice plays the same road and traffic.
 		UnityEngine.Random.InitState(1);
-		Scene.Build(Array.IndexOf(args, "pc") >= 0 ? Root.gameMode.Pc : Root.gameMode.Vr);
+		if (Array.IndexOf(args, "britenia") >= 0) BriteniaScene.Build();
+		else Scene.Build(Array.IndexOf(args, "pc") >= 0 ? Root.gameMode.Pc : Root.gameMode.Vr);
 		Host.Load();
-		Dictionary<tk2dTextMesh, string> shown = new Dictionary<tk2dTextMesh, string>();
+		Dictionary<Component, string> shown = new Dictionary<Component, string>();
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
@@ -27,20 +29,23 @@ public static class Program
 		}
 	}
 
-	static void PrintChangedTexts(Dictionary<tk2dTextMesh, string> shown)
+	static void PrintChangedTexts(Dictionary<Component, string> shown)
 	{
-		HashSet<tk2dTextMesh> seen = new HashSet<tk2dTextMesh>();
+		Dictionary<Component, string> texts = new Dictionary<Component, string>();
 		foreach (tk2dTextMesh mesh in UnityEngine.Object.FindObjectsOfType<tk2dTextMesh>())
+			if (mesh.color.a > 0) texts[mesh] = mesh.text;
+		foreach (UnityEngine.UI.Text text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>())
+			if (text.enabled) texts[text] = text.text;
+		foreach (KeyValuePair<Component, string> text in texts)
 		{
-			if (mesh.color.a <= 0 || string.IsNullOrEmpty(mesh.text)) continue;
-			seen.Add(mesh);
+			if (string.IsNullOrEmpty(text.Value)) continue;
 			string before;
-			if (!shown.TryGetValue(mesh, out before) || before != mesh.text)
-				Console.WriteLine(mesh.name + ": " + mesh.text.Replace("\n", " "));
-			shown[mesh] = mesh.text;
+			if (!shown.TryGetValue(text.Key, out before) || before != text.Value)
+				Console.WriteLine(text.Key.name + ": " + text.Value.Replace("\n", " "));
 		}
-		foreach (tk2dTextMesh mesh in new List<tk2dTextMesh>(shown.Keys))
-			if (!seen.Contains(mesh)) shown.Remove(mesh);
+		shown.Clear();
+		foreach (KeyValuePair<Component, string> text in texts)
+			if (!string.IsNullOrEmpty(text.Value)) shown[text.Key] = text.Value;
 	}
 }
 
@@ -77,12 +82,15 @@ public static class Commands
 			case "look":
 				GameObject target = GameObject.Find(argument);
 				if (target == null) { Console.WriteLine("nothing called " + argument + " is shown"); break; }
-				View().rotation = Quaternion.LookRotation(target.transform.position - gazeCaster.castPoint.position, Vector3.up);
+				// From the game's gaze caster, or (in the Britenia example) from the head itself.
+				gazeCaster caster = UnityEngine.Object.FindObjectOfType<gazeCaster>();
+				Transform view = View();
+				Vector3 eye = caster != null ? caster.transform.position : view.position;
+				view.rotation = Quaternion.LookRotation(target.transform.position - eye, Vector3.up);
 				break;
 			case "tilt":
-				Transform view = View();
-				Vector3 angles = view.localEulerAngles;
-				view.localEulerAngles = new Vector3(angles.x, angles.y, Number(argument));
+				Vector3 angles = View().localEulerAngles;
+				View().localEulerAngles = new Vector3(angles.x, angles.y, Number(argument));
 				break;
 			case "tap":
 				Input.SetTouch(true);

@@ -232,13 +232,55 @@ public static class Scene
 		BuildPools(root);
 
 		SplashScreen splash = Obj("Splash", hud).AddComponent<SplashScreen>();
-		splash.bg = Sprite("SplashBack", splash.transform, 1);
+		// The background outlives the splash, so that its fade-out runs.
+		splash.bg = Sprite("SplashBack", hud, 1);
 		splash.images = new[] {
 			new SplashScreen.image { sprite = Sprite("Logo", splash.transform, 0), fadeTime = 1, persistTime = 1.5f },
 			new SplashScreen.image { sprite = Sprite("Title", splash.transform, 0), fadeTime = 1, persistTime = 1.5f } };
 
+		BuildHelpers(root, hud);
+
 		root.buttons.buttons = Object.FindObjectsOfType<gazeInteract>();
 		return root;
+	}
+
+	// The helpers that no code names, each placed once where its fields point.
+	static void BuildHelpers(Root root, Transform hud)
+	{
+		Transform garage = root.game.Garage.transform;
+		Obj("BikeShadow", null).AddComponent<posFollower>().parent = root.Bike.transform;
+		CamerFollow compass = Obj("Compass", null).AddComponent<CamerFollow>();
+		compass.parent = hud;
+		compass.y = compass.w = true;
+		Obj("Poster", garage, 0, 3, 8).AddComponent<lookAt>().target = hud;
+		Obj("Fly", garage, 2, 2.5f, 4).AddComponent<wanderer>().range = 0.5f;
+		roach bug = Obj("Roach", garage, -2, 0, 3).AddComponent<roach>();
+		bug.sprite = Sprite("RoachSprite", bug.transform, 1);
+		bug.spriteAnimator = bug.sprite.gameObject.AddComponent<tk2dSpriteAnimator>();
+		bug.speed = 0.01f;
+		bug.life = 1;
+		bug.spawnRange = 0.5f;
+		Obj("FpsCounter", hud).AddComponent<fpsCounter>().print = Text("Fps", hud, "");
+
+		// A gaze button whose click sends "test" to the random message beside it.
+		GameObject dice = Obj("Dice", garage, 5, 0.5f, 1);
+		dice.AddComponent<dfgdgf>().msg = Text("DiceText", dice.transform, "");
+		MessegeSender sender = dice.AddComponent<MessegeSender>();
+		sender.message = "test";
+		sender.message1 = "testEditor";
+		Gaze(dice, null, null, sender.sendMsg);
+
+		GameObject blink = Obj("Blink", garage, -4, 3, 6);
+		Obj("BlinkA", blink.transform);
+		Obj("BlinkB", blink.transform);
+		blink.AddComponent<sdasd>();
+		GameObject lamp = Obj("Lamp", garage, 0, 4, 0);
+		lamp.SetActive(false);
+		Obj("Lights", garage).AddComponent<setActiveOnStart>().objects = new[] { lamp };
+		Obj("EditorMarker", garage).AddComponent<deactiveOnStart>();
+		EventHelper events = Obj("EventHelper", garage).AddComponent<EventHelper>();
+		events.triggers = new Transform[3];
+		for (int i = 0; i < 3; i++) events.triggers[i] = Obj("EventTrigger" + i, events.transform).transform;
 	}
 
 	static void BuildGarage(Root root, tk2dSprite crossHair)
@@ -521,6 +563,8 @@ public static class Scene
 		vehicleObject.tag = "traffic";
 		vehicleObject.layer = TrafficLayer;
 		Box(vehicleObject, new Vector3(0, 0.75f, 0), new Vector3(2, 1.5f, 4), false);
+		// Kinematic, as the bike's, so that the vehicle's own triggers meet what is ahead.
+		vehicleObject.AddComponent<Rigidbody>().isKinematic = true;
 		TrafficVehicle vehicle = vehicleObject.AddComponent<TrafficVehicle>();
 		vehicle.audios = vehicleObject.AddComponent<AudioSource>();
 		vehicle.rayCast = Obj("rayCast", vehicleObject.transform, 0, 0.75f, 2).transform;

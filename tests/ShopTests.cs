@@ -63,7 +63,7 @@ public class ShopTests
 		GarageTests.Click("WatchAd");
 		Assert.False(root.ads.adsWindow.activeSelf);
 		Assert.Equal("Loading...", text.text);
-		Commands.Do("wait 0.5");
+		Commands.Do("wait 1.5");
 		Assert.True(Shown(text, "Not Avaliable! Try After Some Time"));
 		Assert.Equal(0, root.game.activeLives);
 
@@ -75,12 +75,12 @@ public class ShopTests
 		Britenia.BriteniaSDK.Ads.billableForTest = true;
 		GarageTests.Click("bike1");
 		GarageTests.Click("WatchAd");
-		Commands.Do("wait 0.5");
+		Commands.Do("wait 1.5");
 		Assert.Equal(3, root.game.activeLives);
 		Assert.All(root.modeselection.lives, life => Assert.True(life.activeSelf));
 
 		root.ads.WatchAd("");
-		Commands.Do("wait 0.5");
+		Commands.Do("wait 1.5");
 		Assert.True(Shown(text, "Not Avaliable! Try After Some Time"));
 	}
 

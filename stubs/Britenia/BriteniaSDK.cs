@@ -1,6 +1,6 @@
-// Stand-in for the Britenia rewarded-video ads SDK: Init succeeds, a placement loads and its ad
-// completes, but the view is not billable unless a test's own call says so; an empty placement
-// fails. Answers come on a later frame.
+// Stand-in for the Britenia rewarded-video ads SDK: Init succeeds, a placement loads (in a second,
+// as over a network) and its ad completes, but the view is not billable unless a test's own call
+// says so; an empty placement fails. Answers come on a later frame.
 using System;
 using UnityEngine;
 
@@ -49,7 +49,7 @@ namespace Britenia
 				{
 					if (string.IsNullOrEmpty(placementId)) { if (OnAdError != null) OnAdError("No placement given"); }
 					else if (OnAdReady != null) OnAdReady();
-				});
+				}, 1);
 			}
 
 			public static void StartAd()

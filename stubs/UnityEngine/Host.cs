@@ -14,7 +14,7 @@ namespace UnityEngine
 		internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static List<Collider> colliders = new List<Collider>();
 		static List<Coroutine> routines = new List<Coroutine>();
-		static List<Action> later = new List<Action>();
+		static List<KeyValuePair<double, Action>> later = new List<KeyValuePair<double, Action>>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		internal static bool loaded;
 		internal static int frame;
@@ -64,15 +64,16 @@ namespace UnityEngine
 			Britenia.BriteniaSDK.Clear();
 		}
 
-		// Stand-in SDK answers arrive at the start of a later frame, as a service's answers would.
-		internal static void Later(Action action) { later.Add(action); }
+		// Stand-in SDK answers arrive at the start of a later frame (after the given seconds, if any),
+		// as a service's answers would.
+		internal static void Later(Action action, double seconds = 0) { later.Add(new KeyValuePair<double, Action>(time + seconds, action)); }
 
 		static void Frame()
 		{
 			frame++;
 			Input.BeginFrame();
-			Action[] answers = later.ToArray();
-			later.Clear();
+			Action[] answers = later.FindAll(a => a.Key <= time).ConvertAll(a => a.Value).ToArray();
+			later.RemoveAll(a => a.Key <= time);
 			foreach (Action a in answers) Guard(a);
 
 			foreach (MonoBehaviour b in behaviours.ToArray())
