@@ -131,7 +131,7 @@ public class RoadTests
 		Commands.Do("wait 0.5");
 		Assert.NotEqual(from, first.transform.position);
 		Commands.Do("wait 10");
-		Assert.Empty(Vehicles(root.vehiclePool.transform).Where(v => v.gameObject.activeSelf));
+		Assert.DoesNotContain(Vehicles(root.vehiclePool.transform), v => v.gameObject.activeSelf);
 		Assert.Contains(Children(root.vehiclePool.transform), t => t.name.EndsWith("(Clone)"));
 
 		// Single track: everything runs the rider's way.
