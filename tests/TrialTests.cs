@@ -69,8 +69,12 @@ public class TrialTests
 		Assert.StartsWith("27.", Shown(bike.checkPointTimer));
 		Assert.Equal(Color.green, bike.checkPointTimer.color);
 
+		// A second starter while the trial runs is ignored.
+		int counter = road.checkPointCounter;
+		float left = road.checkPointTimer;
 		road.startCheckPoint();
-		Assert.InRange(road.checkPointTimer, 27, 28);
+		Assert.Equal(counter, road.checkPointCounter);
+		Assert.Equal(left, road.checkPointTimer);
 		Ahead(root, road.parts[road.currentPartIndex].checkPoint);
 		Do("wait 1");
 		Assert.InRange(road.checkPointTimer, 19, 20);
