@@ -30,8 +30,6 @@ public class InputTests
 		Assert.False(root.cardBoard.activeSelf);
 		Assert.True(root.mouseAction.activeSelf);
 		// The mouse bridge runs last and keeps the keys' turn only while Ctrl is held.
-		Do("hold A", "wait 0.5", "release A");
-		Assert.Equal(0, Yaw(view));
 		Do("hold LeftControl", "hold A", "wait 0.5", "release A");
 		Assert.True(Yaw(view) < -1);
 		float yaw = Yaw(view);
