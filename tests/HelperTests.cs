@@ -2,15 +2,11 @@ using System.Linq;
 using Britenia.BriteniaExample;
 using UnityEngine;
 using Xunit;
+using static RideTests;
 
 // Jobs 24 and 26: the scene helpers and the Britenia ad example.
 public class HelperTests
 {
-	static void Do(params string[] commands)
-	{
-		foreach (string command in commands) Commands.Do(command);
-	}
-
 	[Fact]
 	public void PlacedHelpersDoTheirWorkDuringPlay()
 	{

@@ -1,14 +1,10 @@
 using UnityEngine;
 using Xunit;
+using static RideTests;
 
 // Jobs 19, 20 and 21: input devices, gaze and the main menu.
 public class InputTests
 {
-	static void Do(params string[] commands)
-	{
-		foreach (string command in commands) Commands.Do(command);
-	}
-
 	static Root InPcGarage()
 	{
 		Root root = RideTests.Load(true, null, Root.gameMode.Pc);

@@ -7,6 +7,12 @@ using Xunit;
 // The scene is built through example/Scene.cs and driven with the host's own commands.
 public class RideTests
 {
+	// The host's commands, one after another.
+	internal static void Do(params string[] commands)
+	{
+		foreach (string command in commands) Commands.Do(command);
+	}
+
 	internal static Root Load(bool firstRideDone, System.Action setUp = null, Root.gameMode mode = Root.gameMode.Vr)
 	{
 		Host.Reset();

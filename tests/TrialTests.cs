@@ -1,14 +1,10 @@
 using UnityEngine;
 using Xunit;
+using static RideTests;
 
 // Jobs 6, 10 and 11: the first-ride tutorial, the checkpoint trials, nitro, brake and jump.
 public class TrialTests
 {
-	static void Do(params string[] commands)
-	{
-		foreach (string command in commands) Commands.Do(command);
-	}
-
 	// Puts a road trigger just ahead of the rider, as the next road part would bring it.
 	static void Ahead(Root root, GameObject trigger)
 	{
