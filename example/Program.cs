@@ -33,19 +33,17 @@ public static class Program
 	{
 		Dictionary<Component, string> texts = new Dictionary<Component, string>();
 		foreach (tk2dTextMesh mesh in UnityEngine.Object.FindObjectsOfType<tk2dTextMesh>())
-			if (mesh.color.a > 0) texts[mesh] = mesh.text;
+			if (mesh.color.a > 0 && !string.IsNullOrEmpty(mesh.text)) texts[mesh] = mesh.text;
 		foreach (UnityEngine.UI.Text text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>())
-			if (text.enabled) texts[text] = text.text;
+			if (text.enabled && !string.IsNullOrEmpty(text.text)) texts[text] = text.text;
 		foreach (KeyValuePair<Component, string> text in texts)
 		{
-			if (string.IsNullOrEmpty(text.Value)) continue;
 			string before;
 			if (!shown.TryGetValue(text.Key, out before) || before != text.Value)
 				Console.WriteLine(text.Key.name + ": " + text.Value.Replace("\n", " "));
 		}
 		shown.Clear();
-		foreach (KeyValuePair<Component, string> text in texts)
-			if (!string.IsNullOrEmpty(text.Value)) shown[text.Key] = text.Value;
+		foreach (KeyValuePair<Component, string> text in texts) shown[text.Key] = text.Value;
 	}
 }
 
@@ -89,8 +87,9 @@ public static class Commands
 				view.rotation = Quaternion.LookRotation(target.transform.position - eye, Vector3.up);
 				break;
 			case "tilt":
-				Vector3 angles = View().localEulerAngles;
-				View().localEulerAngles = new Vector3(angles.x, angles.y, Number(argument));
+				Transform tilted = View();
+				Vector3 angles = tilted.localEulerAngles;
+				tilted.localEulerAngles = new Vector3(angles.x, angles.y, Number(argument));
 				break;
 			case "tap":
 				Input.SetTouch(true);
