@@ -13,6 +13,12 @@ public class RideTests
 		foreach (string command in commands) Commands.Do(command);
 	}
 
+	// A text as the player sees it: null while hidden.
+	internal static string Shown(tk2dTextMesh text)
+	{
+		return text.gameObject.activeInHierarchy && text.color.a > 0 ? text.text : null;
+	}
+
 	internal static Root Load(bool firstRideDone, System.Action setUp = null, Root.gameMode mode = Root.gameMode.Vr)
 	{
 		Host.Reset();

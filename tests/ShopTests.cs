@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using OnePF;
 using UnityEngine;
 using Xunit;
+using static RideTests;
 
 // Jobs 13, 14, 15 and 17: lives, the rewarded ad, purchases and notices.
 public class ShopTests
@@ -17,11 +18,6 @@ public class ShopTests
 			PlayerPrefs.SetInt("activeLivesDate", DateTime.Today.Day - daysAgo);
 			PlayerPrefs.SetInt("activeLivesTimer", (int)DateTime.Now.TimeOfDay.TotalSeconds - secondsAgo);
 		};
-	}
-
-	static bool Shown(tk2dTextMesh text, string expected)
-	{
-		return text.gameObject.activeInHierarchy && text.color.a > 0 && text.text == expected;
 	}
 
 	[Fact]
@@ -64,7 +60,7 @@ public class ShopTests
 		Assert.False(root.ads.adsWindow.activeSelf);
 		Assert.Equal("Loading...", text.text);
 		Commands.Do("wait 1.5");
-		Assert.True(Shown(text, "Not Avaliable! Try After Some Time"));
+		Assert.Equal("Not Avaliable! Try After Some Time", Shown(text));
 		Assert.Equal(0, root.game.activeLives);
 
 		GarageTests.Click("bike1");
@@ -81,7 +77,7 @@ public class ShopTests
 
 		root.ads.WatchAd("");
 		Commands.Do("wait 1.5");
-		Assert.True(Shown(text, "Not Avaliable! Try After Some Time"));
+		Assert.Equal("Not Avaliable! Try After Some Time", Shown(text));
 	}
 
 	[Fact]
@@ -99,7 +95,7 @@ public class ShopTests
 		Commands.Do("wait 0.5");
 		Assert.True(root.Prefs.bike2);
 		Assert.Equal(1, PlayerPrefs.GetInt("bike2"));
-		Assert.True(Shown(message, "Purchase successful!"));
+		Assert.Equal("Purchase successful!", Shown(message));
 		Commands.Do("wait 3");
 		Assert.False(message.gameObject.activeSelf);
 
@@ -160,23 +156,24 @@ public class ShopTests
 		store.billingSupported = false;
 		store.purchase(Blue);
 		Commands.Do("wait 1");
-		Assert.True(Shown(notifier.textMesh, "Check your internet connection and try again."));
+		Assert.Equal("Check your internet connection and try again.", Shown(notifier.textMesh));
 		Commands.Do("wait 2.5");
-		Assert.True(Shown(notifier.textMesh, "Billing currently not available."));
+		Assert.Equal("Billing currently not available.", Shown(notifier.textMesh));
 		Assert.False(root.Prefs.bike2);
 
 		// Stickies: one at a time, and the dismisser waits while a timed notice is up.
 		notifier.stick("first");
 		notifier.stick("second");
 		Commands.Do("wait 1");
-		Assert.True(Shown(notifier.textMeshSticky, "first") && notifier.stickyDismisser.activeSelf);
+		Assert.Equal("first", Shown(notifier.textMeshSticky));
+		Assert.True(notifier.stickyDismisser.activeSelf);
 		notifier.dismissSticky();
 		Commands.Do("wait 1");
-		Assert.True(Shown(notifier.textMeshSticky, "first"));
+		Assert.Equal("first", Shown(notifier.textMeshSticky));
 		Commands.Do("wait 2");
 		notifier.dismissSticky();
 		Commands.Do("wait 1");
-		Assert.True(Shown(notifier.textMeshSticky, "second"));
+		Assert.Equal("second", Shown(notifier.textMeshSticky));
 		Assert.Empty(notifier.queuedStickies);
 	}
 }

@@ -12,11 +12,6 @@ public class TrialTests
 		trigger.SetActive(true);
 	}
 
-	static string Shown(tk2dTextMesh text)
-	{
-		return text.gameObject.activeInHierarchy && text.color.a > 0 ? text.text : null;
-	}
-
 	[Fact]
 	public void TutorialLeftThenBackRightEndsItAndLetsTrafficIn()
 	{
