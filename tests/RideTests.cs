@@ -13,6 +13,13 @@ public class RideTests
 		foreach (string command in commands) Commands.Do(command);
 	}
 
+	// Plays in steps of 0.1 s until the condition holds, for at most that many seconds.
+	internal static void WaitFor(Func<bool> condition, float seconds)
+	{
+		for (float t = 0; t < seconds && !condition(); t += 0.1f) Commands.Do("wait 0.1");
+		Assert.True(condition());
+	}
+
 	// A text as the player sees it: null while hidden.
 	internal static string Shown(tk2dTextMesh text)
 	{

@@ -2,6 +2,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static RideTests;
 
 // Jobs 7, 8 and 9: the endless road, traffic, close calls and the police.
 public class RoadTests
@@ -19,12 +20,6 @@ public class RoadTests
 	static int Active(Transform holder)
 	{
 		return Children(holder).Count(c => c.gameObject.activeSelf);
-	}
-
-	static void WaitFor(System.Func<bool> condition, float seconds)
-	{
-		for (float t = 0; t < seconds && !condition(); t += 0.1f) Commands.Do("wait 0.1");
-		Assert.True(condition());
 	}
 
 	static void SetStars(PoliceEvent police, PoliceEvent.Stars stars)

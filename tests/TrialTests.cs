@@ -92,7 +92,7 @@ public class TrialTests
 		GarageTests.Click("Gear");
 		GarageTests.Click("time");
 		GarageTests.Click("bike1");
-		for (int i = 0; i < 600 && road.checkPointTimer == 0; i++) Do("wait 0.1");
+		WaitFor(() => road.checkPointTimer != 0, 60);
 		Assert.InRange(road.checkPointTimer, 48, 48.5f);
 		Assert.NotNull(Shown(root.Bike.checkPointTimer));
 		Ahead(root, road.parts[road.currentPartIndex].checkPointMode2);
