@@ -61,8 +61,8 @@ public static class Scene
 		cardboardBridge.cardboardHead = gvrHead;
 		root.gamePad = Obj("Gamepad", null);
 		root.gamePad.AddComponent<controllerGamepadBridge>().Controller = control;
-		// The keyboard bridge runs before the mouse bridge, which overwrites what it wrote.
-		Obj("Keyboard", null).AddComponent<controllerKeyboardBridge>().Controller = control;
+		// The keyboard is the headset's (VRmode 2): it goes off with the rig in the PC start.
+		Obj("Keyboard", root.cardBoard.transform).AddComponent<controllerKeyboardBridge>().Controller = control;
 		root.mouseAction = Obj("Mouse", null);
 		root.mouseAction.AddComponent<mouseController>().Controller = control;
 		root.mouseAction.SetActive(false);

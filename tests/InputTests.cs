@@ -19,17 +19,14 @@ public class InputTests
 	}
 
 	[Fact]
-	public void WithoutTheHeadsetKeysMouseAndTouchTurnTheViewAndSpaceClicks()
+	public void WithoutTheHeadsetMouseAndTouchTurnTheViewAndSpaceClicksOnce()
 	{
 		Root root = InPcGarage();
 		Transform view = Object.FindObjectOfType<controller>().target;
 		Assert.False(root.cardBoard.activeSelf);
 		Assert.True(root.mouseAction.activeSelf);
-		// The mouse bridge runs last and keeps the keys' turn only while Ctrl is held.
-		Do("hold LeftControl", "hold A", "wait 0.5", "release A");
-		Assert.True(Yaw(view) < -1);
 		float yaw = Yaw(view);
-		Do("mouse 10 0", "wait 0.1", "mouse 20 0", "wait 0.1", "mouse 30 0", "wait 0.1", "release LeftControl");
+		Do("hold LeftControl", "mouse 10 0", "wait 0.1", "mouse 20 0", "wait 0.1", "mouse 30 0", "wait 0.1", "release LeftControl");
 		Assert.True(Yaw(view) > yaw);
 		Do("hold LeftAlt", "mouse 40 0", "wait 0.1", "release LeftAlt");
 		Assert.InRange(view.localEulerAngles.z, 0.01f, 1);
@@ -37,6 +34,8 @@ public class InputTests
 		Do("touch 100 100", "wait 0.1", "touch 300 100", "wait 0.1", "untouch", "wait 0.1");
 		Assert.InRange(Yaw(view) - yaw, 15, 25);
 
+		Do("look Speaker", "wait 0.3", "key Space");
+		Assert.True(root.audioHandler.BgSound.mute);
 		Do("look bike1", "wait 0.3", "key Space");
 		Assert.False(root.game.inGarage);
 		Assert.Empty(Host.errors);
