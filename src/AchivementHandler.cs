@@ -21,7 +21,7 @@ public class AchivementHandler: MonoBehaviour {
         PlayGamesPlatform.DebugLogEnabled = true;
         PlayGamesPlatform.Activate();
         Social.localUser.Authenticate((bool success) => {
-            singnedIn = true;
+            singnedIn = success;
             print("Signed In");
         });
 
@@ -43,18 +43,18 @@ public class AchivementHandler: MonoBehaviour {
         }
         if (level == 1 && !PlayerPrefs.HasKey("beginner"))
         {
-            Social.ReportProgress("ACHIEVEMENT_BEGINNER_ID", 100,
+            Social.ReportProgress(AchivementConstant.achievement_beginner, 100,
                 (bool success) => {
                     achivementSetup(level);
-                    refs.Prefs.achivementUnlock(level);
+                    if (success) refs.Prefs.achivementUnlock(level);
                 });
         }
         else if (level == 2 && !PlayerPrefs.HasKey("intermediate"))
         {
-            Social.ReportProgress ("ACHIEVEMENT_INTERMEDIATE_ID", 100f, 
+            Social.ReportProgress (AchivementConstant.achievement_intermediate, 100f, 
 				(bool success) => {
                 achivementSetup(level);
-                refs.Prefs.achivementUnlock(level);
+                if (success) refs.Prefs.achivementUnlock(level);
                 });
           
         }
@@ -64,7 +64,7 @@ public class AchivementHandler: MonoBehaviour {
             Social.ReportProgress ("ACHIEVEMENT_EXPERT_ID", 100f, 
 				(bool success) => {
                 achivementSetup(level);
-                refs.Prefs.achivementUnlock(level);
+                if (success) refs.Prefs.achivementUnlock(level);
                 });
         }
 

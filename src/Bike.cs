@@ -315,6 +315,7 @@ public class Bike : MonoBehaviour {
 		RoadManager.instance.changeMood("normal");
 		Root.ins.chartcterHead._changeShakeIntensity(0);
 		nitroAnim.SetActive(false);
+		Root.ins.audioHandler.bikeAudioOtherSingleTon.Stop();
 
 		bikeSpeed = speedAfterBrakeApply;
 		bikeAudioHandle(bikeSound[8],5);

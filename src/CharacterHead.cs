@@ -91,6 +91,6 @@ public class CharacterHead : MonoBehaviour
         stored.eulerAngles = Vector3.zero;
 		Root.ins.CB.Recenter ();
 		cameraShake.localPosition = new Vector3 (0, 0, 0);
-		cameraShake.rotation = new Quaternion (0f, 0, 0, 0);
+		cameraShake.rotation = Quaternion.identity;
     }
 }

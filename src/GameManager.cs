@@ -256,13 +256,15 @@ public class GameManager : MonoBehaviour {
 		inGarage = false;
 		root.character.goTo(charRidePoint);
 		firstTimeSettings();
-		// bikeIDUsed is 1-based; 0 would make the index below -1 and throw.
+		// bikeIDUsed is 1-based; 0 would make the index below -1 and throw, so with 0 no model is
+		// shown and the bike keeps its last parts and stats.
 		if(bikeIDUsed != 0)
 		{
 			bikesModel[bikeIDUsed - 1].SetActive(true);
 		}
 		crossHair.SetActive(false);
-		setBikeInternalParts(bikesModel[bikeIDUsed-1].gameObject, bikeIDUsed);
+		if(bikeIDUsed != 0)
+			setBikeInternalParts(bikesModel[bikeIDUsed-1].gameObject, bikeIDUsed);
 		bike.gameObject.SetActive(true);
 		root.character.bike = bike;
 		root.character.head.bike = bike;

@@ -26,7 +26,7 @@ public class RoadPartManager : MonoBehaviour {
 		
 		while (true) {
 			
-			if(firstPart.transform.position.z <= endPos.z ){
+			if(firstPart.transform.position.z < endPos.z ){
 				
 				// rest the parts position
 				parts.Remove(firstPart);

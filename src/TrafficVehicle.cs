@@ -155,7 +155,7 @@ public class TrafficVehicle : MonoBehaviour {
 						currentLane -=1;
 					}
 				} else if(!Physics.SphereCast(transform.position,2,transform.right,out hitInfo,20f,(int)mask)){
-						StartCoroutine(IndicatorGlow(Indicatorleft));
+						StartCoroutine(IndicatorGlow(Indicatorright));
 						currentLane +=1;
 				}//normal
 				

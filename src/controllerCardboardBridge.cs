@@ -33,14 +33,17 @@ public class controllerCardboardBridge : MonoBehaviour {
 			t += 1 * Time.deltaTime;
 		}
  
-		// Releasing within 0.5 s counts as a trigger press. A longer hold leaves t over the limit,
-		// so no later tap registers until t is reset.
+		// Releasing within 0.5 s counts as a trigger press. A longer hold is no press, and the next
+		// touch counts from 0 again.
 		if(touched && Input.touchCount == 0 && t < 0.5f){ 			
 			Controller.btn_trigger = true;
 			Controller.btn_a_pressed();
 			t = 0;			
 			touched = false;
-		} 
+		} else if(Input.touchCount == 0){
+			t = 0;
+			touched = false;
+		}
 	}	
 	
 	void FixedUpdate () {

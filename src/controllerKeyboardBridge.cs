@@ -7,12 +7,11 @@ public class controllerKeyboardBridge : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		// A and D accumulate by one per frame while held instead of setting a fixed value, so
-		// holding A for 3 frames gives x = -3.
+		// A and D set a fixed value while held, so the view turns at a steady rate.
 		if (Input.GetKey(KeyCode.A)){
-			Controller.js_head.x += -1;
+			Controller.js_head.x = -1;
 		}else if(Input.GetKey(KeyCode.D)){
-			Controller.js_head.x++;
+			Controller.js_head.x = 1;
 		}else{
 			// With neither A nor D held, x goes back to 0 on the first frame.
 			Controller.js_head.x = 0;

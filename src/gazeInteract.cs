@@ -46,7 +46,7 @@ public class gazeInteract : MonoBehaviour {
 			
 			reset();
 		}else{
-			if(Vector3.Distance(gazeCaster.castPoint.position,gameObject.transform.position) < limitDistance){
+			if(effectiveFocus){
 				
 				actionOnGazeExit();
 				

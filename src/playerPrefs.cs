@@ -85,10 +85,13 @@ public class playerPrefs : MonoBehaviour {
             Root.ins.game.activeLives = count;
             Root.ins.modeselection.setLivesSprite();
 
-            // Every drop below three restamps the timer, so the next hour counts from now.
+            // Every drop below three restamps the timer and restarts the countdown, so the next hour
+            // counts from now.
             if (count <= 2)
             {
                 PlayerPrefs.SetInt("activeLivesTimer", calculateSeconds());
+                StopCoroutine("getOneLife");
+                liveCounter = false;
                 StartCoroutine("getOneLife");
             }
         }
@@ -103,8 +106,8 @@ public class playerPrefs : MonoBehaviour {
 
         if (PlayerPrefs.HasKey("activeLivesDate"))
         {
-            // Only the day of the month is stored. When today's day is greater, the lives refill.
-            if(PlayerPrefs.GetInt("activeLivesDate") >= System.DateTime.Today.Date.Day)
+            // Only the day of the month is stored. When today's day differs, the lives refill.
+            if(PlayerPrefs.GetInt("activeLivesDate") == System.DateTime.Today.Date.Day)
             {
                 if (PlayerPrefs.HasKey("activeLivesTimer"))
                 {

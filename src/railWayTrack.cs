@@ -16,7 +16,7 @@ public class railWayTrack : MonoBehaviour {
 			
 		}else{
 			audio.mute = false;
-			railAudio.mute = true;
+			railAudio.mute = false;
 			
 		}
 		

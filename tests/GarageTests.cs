@@ -79,9 +79,9 @@ public class GarageTests
 		foreach (string step in new[] { "wait 8", "tilt 10", "wait 0.6", "tilt -10", "wait 1.4", "tilt 10", "wait 0.8" })
 			Commands.Do(step);
 		Assert.Equal(1, PlayerPrefs.GetInt("achievement"));
-		Assert.True(achievements.bronze.activeSelf);
-		Assert.Equal(achievements.filled.spriteId, achievements.stars[0].spriteId);
-		Assert.Equal(achievements.empty.spriteId, achievements.stars[1].spriteId);
+		// Not signed in: nothing is reported or unlocked, and the medal shows from the next start.
+		Assert.True(achievements.bronzeNotification.gameObject.activeSelf);
+		Assert.False(PlayerPrefs.HasKey("beginner") || achievements.bronze.activeSelf);
 
 		root = RideTests.InGarage(true, () => PlayerPrefs.SetInt("achievement", 2));
 		achievements = root.Achivement;

@@ -133,7 +133,7 @@ public class InputTests
 	}
 
 	[Fact]
-	public void BrightnessStopsAtBothEndsAndPlayVrIsStored()
+	public void BrightnessStopsAtBothEndsAndPlayVrIsStoredAndRidesWithNoBikeChosen()
 	{
 		Root root = RideTests.InGarage(true, () => PlayerPrefs.SetInt("Pref_ScreenBrightness", 0));
 		GarageTests.Click("reduceBrightness");
@@ -141,14 +141,16 @@ public class InputTests
 		PlayerPrefs.SetInt("Pref_ScreenBrightness", 100);
 		GarageTests.Click("increaseBrightness");
 		Assert.Equal(100, PlayerPrefs.GetInt("Pref_ScreenBrightness"));
+		root.game.bikeIDUsed = 0;
 		GarageTests.Click("playVR");
 		Do("wait 0.1");
+		Assert.True(root.Bike.gameObject.activeSelf && Host.errors.Count == 0);
 		Assert.Equal(1, PlayerPrefs.GetInt("Pref_VRmode"));
 		Assert.Equal(1, root.game.preferences.VRmode);
 	}
 
 	[Fact]
-	public void PitchStaysWithinItsLimitsAndALongTouchIsNoTap()
+	public void PitchStaysWithinItsLimitsAndALongTouchIsNoTapButTheNextTapIs()
 	{
 		InPcGarage();
 		Transform view = Object.FindObjectOfType<controller>().target;
@@ -163,6 +165,6 @@ public class InputTests
 		Do("look bike1", "touch 0 0", "wait 0.6", "untouch", "wait 0.1");
 		Assert.True(root.game.inGarage);
 		Do("tap");
-		Assert.True(root.game.inGarage);
+		Assert.False(root.game.inGarage);
 	}
 }

@@ -50,7 +50,7 @@ public class RoadTests
 		WaitFor(() => GameObject.Find("desert_RailWayObject(Clone)") != null, 3);
 		railWayTrack rail = Object.FindObjectOfType<railWayTrack>();
 		WaitFor(() => rail.backTrigger.activeSelf, 3);
-		Assert.True(rail.railBarricates.isPlaying);
+		Assert.True(rail.railBarricates.isPlaying && !rail.railAudio.mute);
 		Assert.Empty(Host.errors);
 	}
 

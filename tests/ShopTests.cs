@@ -38,8 +38,8 @@ public class ShopTests
 	[Fact]
 	public void StoredLivesRefillByDayAndHour()
 	{
-		// stored lives, seconds ago, days ago, lives at boot
-		foreach (int[] row in new[] { new[] { 0, 100, 1, 3 }, new[] { 1, 7300, 0, 3 }, new[] { 1, 3700, 0, 2 },
+		// stored lives, seconds ago, days ago (-1: a later day, stamped last month), lives at boot
+		foreach (int[] row in new[] { new[] { 0, 100, -1, 3 }, new[] { 1, 7300, 0, 3 }, new[] { 1, 3700, 0, 2 },
 			new[] { 0, 3700, 0, 1 }, new[] { 2, 3700, 0, 3 }, new[] { 2, 100, 0, 2 } })
 		{
 			Root root = RideTests.Load(true, Lives(row[0], row[1], row[2]));

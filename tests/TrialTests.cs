@@ -145,6 +145,7 @@ public class TrialTests
 		bike.bikeSpeed = 160;
 		bike.nitroBoost();
 		bike.brakeApply();
+		Assert.False(root.audioHandler.bikeAudioOtherSingleTon.isPlaying);
 		Do("wait 5");
 		Assert.Equal(Bike.bikeStates.normal, bike.bikeState);
 		Assert.InRange(bike.bikeSpeed, 100, 110);
