@@ -22,7 +22,7 @@ public class AchivementHandler: MonoBehaviour {
         PlayGamesPlatform.Activate();
         Social.localUser.Authenticate((bool success) => {
             singnedIn = success;
-            print("Signed In");
+            if (success) print("Signed In");
         });
 
 
