@@ -261,10 +261,9 @@ public class GameManager : MonoBehaviour {
 		if(bikeIDUsed != 0)
 		{
 			bikesModel[bikeIDUsed - 1].SetActive(true);
+			setBikeInternalParts(bikesModel[bikeIDUsed-1].gameObject, bikeIDUsed);
 		}
 		crossHair.SetActive(false);
-		if(bikeIDUsed != 0)
-			setBikeInternalParts(bikesModel[bikeIDUsed-1].gameObject, bikeIDUsed);
 		bike.gameObject.SetActive(true);
 		root.character.bike = bike;
 		root.character.head.bike = bike;
